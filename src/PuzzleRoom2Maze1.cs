@@ -126,7 +126,7 @@ public class PuzzleRoom2Maze1 : MonoBehaviour
                 ringNum = 0;
                 comboKeyA = new List<string>() { "Right", "Right", "Right" };
                 comboKeyB = new List<string>() { "Right", "Left" };
-                comboKeyC = new List<string>() { "Right", "Right","left" };
+                comboKeyC = new List<string>() { "Right", "Right","Left" };
                 ringAngA = 180;
                 ringAngB = 190;
                 ringAngC = 160;
