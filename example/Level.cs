@@ -145,11 +145,13 @@ public class Level
 
     static string ColourName(Color c) => c.g > c.r ? "green" : c.g > 0.5f ? "amber" : "red";
 
+    // An interactable (layer 8) gets a box for the camera's ray to meet.
     static GameObject Make(string name, Transform parent, Vector3 at, string tag = "Untagged", int layer = 0)
     {
         var go = new GameObject(name) { tag = tag, layer = layer };
         go.transform.SetParent(parent, false);
         go.transform.localPosition = at;
+        if (layer == 8) Box(go, Cube(0.5f));
         return go;
     }
 
@@ -196,7 +198,6 @@ public class Level
             GameObject stand = Make("ValveStand" + i, area.transform, new Vector3(2 * i - 3, 1, -5));
             stand.AddComponent<Animator>();
             GameObject valve = Make("valve" + i, stand.transform, Vector3.zero, "Valve", 8);
-            Box(valve, Cube(0.5f));
             Set(pressure, "valve" + i, valve);
         }
         // the levers' art is a hundred times too large, so their panel is scaled down; switch2 starts up

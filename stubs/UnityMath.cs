@@ -105,8 +105,6 @@ namespace UnityEngine
 
         public Bounds(Vector3 min, Vector3 max) { this.min = min; this.max = max; }
 
-        public Vector3 center => (min + max) / 2;
-
         public bool Intersects(Bounds other) =>
             min.x <= other.max.x && max.x >= other.min.x &&
             min.y <= other.max.y && max.y >= other.min.y &&

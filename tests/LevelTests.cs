@@ -28,6 +28,13 @@ public class LevelTests
 
     static string[] Repeat(string action, int times) => Enumerable.Repeat(action, times).ToArray();
 
+    static void AssertCompleted(bool roomComplete, bool companion, string name)
+    {
+        Assert.True(roomComplete && companion);
+        Assert.Equal(name, DataManager.Ins.assignedComp);
+        Assert.False(DoorControllerPuzzle.Ins.DoorLock || PlayerBehavior.Ins.inPuzzleRoom);
+    }
+
     static string Playing(string name) => GameObject.Find(name).GetComponent<Animator>().state;
 
     static readonly string[] Valves = { "valve 1", "valve 2", "valve 3", "valve 4" };
@@ -100,10 +107,7 @@ public class LevelTests
         Assert.False(DataManager.Ins.PuzzleRoom1Complete);
         Do(level, "block 7");
         Assert.Equal(Enumerable.Range(0, 8).Select(i => "Space" + i + " Block" + (i + 1)).Append("Space8 -"), level.AreaLines().ElementAt(1).Substring(8).Split(", "));
-        DataManager d = DataManager.Ins;
-        Assert.True(d.PuzzleRoom1Complete && d.Shurin);
-        Assert.Equal("Shurin", d.assignedComp);
-        Assert.False(DoorControllerPuzzle.Ins.DoorLock || PlayerBehavior.Ins.inPuzzleRoom);
+        AssertCompleted(DataManager.Ins.PuzzleRoom1Complete, DataManager.Ins.Shurin, "Shurin");
         Assert.Null(GameObject.Find("Room1Trigger"));
         Assert.Null(GameObject.Find("Puzzle1SpinUp"));
         Assert.All(Enumerable.Range(1, 8), n => Assert.Equal(2, GameObject.Find("Block" + n + "(Clone)").layer));
@@ -131,10 +135,7 @@ public class LevelTests
             Assert.False(DataManager.Ins.PuzzleRoom2Complete);
             Do(level, "right", "wait 4.5", "wait 4.5", "wait 8");
         }
-        DataManager d = DataManager.Ins;
-        Assert.True(d.PuzzleRoom2Complete && d.Amada);
-        Assert.Equal("Amada", d.assignedComp);
-        Assert.False(DoorControllerPuzzle.Ins.DoorLock || PlayerBehavior.Ins.inPuzzleRoom);
+        AssertCompleted(DataManager.Ins.PuzzleRoom2Complete, DataManager.Ins.Amada, "Amada");
         Assert.Null(GameObject.Find("Puzzle2SpinUp"));
     }
 
@@ -168,10 +169,7 @@ public class LevelTests
         Level level = Play("core on", "move 3", "move 2", "move 2", "move 2", "move 2", "move 4");
         Assert.False(DataManager.Ins.PuzzleRoom3Complete);
         Do(level, "move 2");
-        DataManager d = DataManager.Ins;
-        Assert.True(d.PuzzleRoom3Complete && d.Wilrem);
-        Assert.Equal("Wilrem", d.assignedComp);
-        Assert.False(DoorControllerPuzzle.Ins.DoorLock || PlayerBehavior.Ins.inPuzzleRoom);
+        AssertCompleted(DataManager.Ins.PuzzleRoom3Complete, DataManager.Ins.Wilrem, "Wilrem");
         Assert.False(Puzzle3Master.Ins._rotateCore || Puzzle3Master.Ins.enabled);
     }
 
@@ -198,10 +196,7 @@ public class LevelTests
             Assert.False(DataManager.Ins.PuzzleRoom4Complete);
         }
         Do(level, "wheel 5");
-        DataManager d = DataManager.Ins;
-        Assert.True(d.PuzzleRoom4Complete && d.Ark);
-        Assert.Equal("Ark", d.assignedComp);
-        Assert.False(DoorControllerPuzzle.Ins.DoorLock || PlayerBehavior.Ins.inPuzzleRoom);
+        AssertCompleted(DataManager.Ins.PuzzleRoom4Complete, DataManager.Ins.Ark, "Ark");
         Assert.False(Puzzle4Controller.Ins.enabled);
     }
 
