@@ -32,7 +32,6 @@ public class Level
     public string Run(string action, string argument = null)
     {
         int n = argument != null && int.TryParse(argument, out int value) ? value : 0;
-        Transform piece = GameObject.Find("Piece")?.transform;
         switch (action)
         {
             case "valve": PressurePuzzle.Ins.ValveCheck(n); break;
@@ -44,8 +43,8 @@ public class Level
             case "right": PuzzleRoom2Controller.Ins.RotateMaze(2); break;
             case "resetmaze": PuzzleRoom2Controller.Ins.ResetMaze(); break;
             case "core": Puzzle3Master.Ins.RotateCore(argument == "on"); break;
-            case "move": Puzzle3Master.Ins.MovePiece(piece, n); break;
-            case "drive": PuzzlePartsDriver.Ins.MovePiece(piece, n); break;
+            case "move": Puzzle3Master.Ins.MovePiece(GameObject.Find("Piece").transform, n); break;
+            case "drive": PuzzlePartsDriver.Ins.MovePiece(GameObject.Find("Piece").transform, n); break;
             case "wheel": Puzzle4Controller.Ins.WheelRotation(n); break;
             case "look":
                 Camera.main.transform.position = GameObject.Find(argument).transform.position - Vector3.forward;
