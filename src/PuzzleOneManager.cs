@@ -188,10 +188,7 @@ public class PuzzleOneManager : MonoBehaviour
 
     public void Interact(Transform clicked)
     {
-        bool movible;
-        movible = clicked.GetComponent<PuzzleOneBlockInfo>().canImove;
-
-        if (movible)
+        if (clicked.GetComponent<PuzzleOneBlockInfo>().canImove)
         {
             clicked.transform.DOMove(new Vector3(CanBeMovedTo.position.x, clicked.position.y, CanBeMovedTo.position.z), 1f);
             AudioManager.Ins.PlaySound(0, 7);

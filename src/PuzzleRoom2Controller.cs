@@ -71,7 +71,7 @@ public class PuzzleRoom2Controller : MonoBehaviour
             rightTic++;
             comboEnter.Add("Right");
         }
-        if (totalTic < PuzzleRoom2Maze1.Ins.comboKeyA.Count && comboEnter[totalTic].ToString() == PuzzleRoom2Maze1.Ins.comboKeyA[totalTic])
+        if (totalTic < PuzzleRoom2Maze1.Ins.comboKeyA.Count && comboEnter[totalTic] == PuzzleRoom2Maze1.Ins.comboKeyA[totalTic])
         {
             AudioManager.Ins.audioSources[1].clip = AudioManager.Ins.puzzleRooms[0];
             AudioManager.Ins.audioSources[1].Play();
