@@ -1,4 +1,4 @@
-// The jobs, through the example's level. Seed 5 gives: pressure choice 2 with switch counts 1 - 1 - 2
+// What each puzzle area does, through the example's level. Seed 5 gives: pressure choice 2 with switch counts 1 - 1 - 2
 // (switch 2 once, then 3 twice, then 1 once), room 1 choice 1, room 2 choice 4, room 3 choice 1, room 4 choice 4.
 using System;
 using System.Linq;
